@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace MP3TagEditor
+{
+	public partial class App : Application
+	{
+	}
+}
