@@ -38,7 +38,7 @@ namespace MP3TagEditor.Process_File
             wndProgress mp3_edit = new wndProgress(_TagInfo_List, txtTitle.Text, txtPerformers.Text, txtAlbum.Text);
             mp3_edit.ShowDialog();
             // Opens the output folder through the shell, whatever the outcome of the run.
-            System.Diagnostics.Process.Start(Curr_State._Dest_Path + @"\Done");
+            System.Diagnostics.Process.Start(Curr_State._Dest_Path + "\\");
             DialogResult = true;
             Close();
         }

@@ -67,9 +67,7 @@ namespace MP3TagEditor.Process_File
                         continue; // 읽을 파일이 없으면 Exception 발생하기때문에 체크 코드 추가, 2021.08.20
                     }
 
-                    // No separator follows "Done", so the file name is joined onto the folder name
-                    // instead of going inside it.
-                    fileName_Dest = Curr_State._Dest_Path + @"\Done" + Path.GetFileName(_MainWindow._TagInfo_List[ix].Path_Filename);
+                    fileName_Dest = Curr_State._Dest_Path + "\\" + Path.GetFileName(_MainWindow._TagInfo_List[ix].Path_Filename);
                 
                     File.Copy(_MainWindow._TagInfo_List[ix].Path_Filename, fileName_Dest, true); // 변환된 파일을 복사하는데 overwrite. 2021.08.21
 
