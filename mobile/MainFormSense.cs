@@ -492,9 +492,9 @@ namespace MP3TagEditor
                     // Get selected file name
                     _selectedMp3FilePath = _selectMp3Dialog.SelectedFile;
                     
-                    // Takes everything after the last backslash. A path with no backslash gives
+                    // Takes everything after the last backslash or slash. A path with neither gives
                     // back the whole string.
-                    Regex regex = new Regex(@"[^\\]*$", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.IgnorePatternWhitespace | RegexOptions.CultureInvariant);
+                    Regex regex = new Regex(@"[^\\/]*$", RegexOptions.IgnoreCase | RegexOptions.Compiled | RegexOptions.IgnorePatternWhitespace | RegexOptions.CultureInvariant);
                     Match match = regex.Match(_selectedMp3FilePath);
                     //  Get the file name
                     _selectedMp3FileName = match.Value;
@@ -606,6 +606,8 @@ namespace MP3TagEditor
                     cboID3v2Genre.SelectedIndex = 0; //None
 
                 txtID3v2Comment.Text = _tagID3v2.Comment == null ? string.Empty : _tagID3v2.Comment;
+                txtID3v2Composer.Text = (_tagID3v2.Composers == null || _tagID3v2.Composers.Length == 0) ? string.Empty : _tagID3v2.Composers[0];
+                txtID3v2Copyright.Text = _tagID3v2.Copyright == null ? string.Empty : _tagID3v2.Copyright;
             }
             catch (Exception)
             {
