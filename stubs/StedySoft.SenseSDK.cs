@@ -55,6 +55,7 @@ namespace StedySoft.SenseSDK
         private readonly Stack<SensePanelMoreItem> _opened = new Stack<SensePanelMoreItem>();
         private readonly Dictionary<ISenseListItem, Control> _hosts = new Dictionary<ISenseListItem, Control>();
         private readonly Panel _panel = new Panel();
+        private List<ISenseListItem> _shown = new List<ISenseListItem>();
 
         public SenseListControl()
         {
@@ -107,18 +108,32 @@ namespace StedySoft.SenseSDK
 
         private void _show(List<ISenseListItem> items)
         {
+            _shown = items;
             _panel.SuspendLayout();
             _panel.Controls.Clear();
-            // Controls docked to the top stack from the last one added, so the items go in from
-            // the bottom up.
-            for (int i = items.Count - 1; i >= 0; i--)
+            _panel.AutoScrollPosition = Point.Empty;
+            foreach (ISenseListItem item in items)
             {
-                Control control = _controlOf(items[i]);
-                control.Dock = DockStyle.Top;
+                Control control = _controlOf(item);
+                control.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
                 _panel.Controls.Add(control);
             }
+            _layout();
             _panel.ResumeLayout();
-            _panel.AutoScrollPosition = Point.Empty;
+        }
+
+        /// <summary>
+        /// Stacks the shown items one under another, each as tall as its Height, across the list.
+        /// </summary>
+        private void _layout()
+        {
+            int top = _panel.AutoScrollPosition.Y;
+            foreach (ISenseListItem item in _shown)
+            {
+                _controlOf(item).SetBounds(0, top, _panel.ClientSize.Width, item.Height);
+                if (item.Visible)
+                    top += item.Height;
+            }
         }
 
         private Control _controlOf(ISenseListItem item)
@@ -139,6 +154,11 @@ namespace StedySoft.SenseSDK
             return host;
         }
 
+        internal void Redraw()
+        {
+            _panel.Invalidate(true);
+        }
+
         private SenseListControl _parent()
         {
             return this;
@@ -151,12 +171,13 @@ namespace StedySoft.SenseSDK
         private class ItemHost : Control
         {
             private readonly ISenseListItem _item;
+            private readonly SenseListControl _list;
 
             public ItemHost(ISenseListItem item, SenseListControl list)
             {
                 _item = item;
+                _list = list;
                 DoubleBuffered = true;
-                Height = item.Height;
                 Visible = item.Visible;
                 item.RequestParent += list._parent;
                 item.RequestAction += _onRequestAction;
@@ -164,8 +185,8 @@ namespace StedySoft.SenseSDK
 
             private void _onRequestAction(object sender, RequestActionEventArgs e)
             {
-                Height = _item.Height;
                 Visible = _item.Visible;
+                _list._layout();
                 Invalidate();
             }
 
@@ -235,6 +256,15 @@ namespace StedySoft.SenseSDK
             label.Width = 70;
             label.TextAlign = ContentAlignment.MiddleLeft;
             return label;
+        }
+
+        /// <summary>
+        /// A text change draws the whole shown level again, with the items that draw themselves.
+        /// </summary>
+        protected void Redraw()
+        {
+            if (List != null)
+                List.Redraw();
         }
 
         protected static ContentAlignment Align(SenseFont.PanelTextAlignment alignment)
@@ -316,13 +346,21 @@ namespace StedySoft.SenseSDK
         public string PrimaryText
         {
             get { return _primary.Text; }
-            set { _primary.Text = value; }
+            set
+            {
+                _primary.Text = value;
+                Redraw();
+            }
         }
 
         public string SecondaryText
         {
             get { return _secondary.Text; }
-            set { _secondary.Text = value; }
+            set
+            {
+                _secondary.Text = value;
+                Redraw();
+            }
         }
 
         public SenseFont.PanelTextAlignment PrimaryTextAlignment
