@@ -209,11 +209,10 @@ namespace StedySoft.SenseSDK
 
         protected SensePanelItemBase(string name, int height)
         {
-            Name = name;
+            Control.Name = name;
             Control.Height = height;
         }
 
-        public string Name { get; set; }
         public Rectangle ClientRectangle { get; set; }
 
         public int Height
@@ -455,7 +454,7 @@ namespace StedySoft.SenseSDK
         }
 
         /// <summary>
-        /// The items, kept in step with the drop-down list that shows them.
+        /// The items; each one added shows in the drop-down list.
         /// </summary>
         public class ItemCollection : Collection<Item>
         {
@@ -472,23 +471,6 @@ namespace StedySoft.SenseSDK
                 _comboBox.Items.Insert(index, item);
             }
 
-            protected override void SetItem(int index, Item item)
-            {
-                base.SetItem(index, item);
-                _comboBox.Items[index] = item;
-            }
-
-            protected override void RemoveItem(int index)
-            {
-                base.RemoveItem(index);
-                _comboBox.Items.RemoveAt(index);
-            }
-
-            protected override void ClearItems()
-            {
-                base.ClearItems();
-                _comboBox.Items.Clear();
-            }
         }
 
         private readonly Label _label;
@@ -519,7 +501,6 @@ namespace StedySoft.SenseSDK
         public Item SelectedItem
         {
             get { return (Item)_comboBox.SelectedItem; }
-            set { _comboBox.SelectedItem = value; }
         }
     }
 
