@@ -501,7 +501,8 @@ namespace MP3TagEditor
   
                     lblFileName.Text = FitText2Header(_selectedMp3FileName);
                     // TagLib failures jump to the catch below. The save item stays disabled until
-                    // a file has opened.
+                    // this file has opened, so the previous file cannot be saved with cleared fields.
+                    miSaveFile.Enabled = false;
                     _currentFile = TagLib.File.Create(_selectedMp3FilePath);
 
                     // Read current tag
@@ -671,14 +672,14 @@ namespace MP3TagEditor
 						{
 							byte[] bImage = new byte[pic.Data.Count];
 							pic.Data.CopyTo(bImage, 0);
-							// The same stream is handed first to the thumbnail builder and then to
-							// the resolution reader.
+							// The thumbnail builder takes over its stream, so the resolution reader
+							// gets a stream of its own on the same bytes.
 							MemoryStream memstream = new MemoryStream(bImage);
 							pbFrontCover.SetImage(CreateThumbnail(memstream, pbFrontCoverSize), "");
 
 							// The resolution suffix is empty when it cannot be read, so the line
 							// may show only the MIME type.
-							itmFrontCoverDescription.PrimaryText = pic.MimeType + GetImageResolutionFromStream(memstream);
+							itmFrontCoverDescription.PrimaryText = pic.MimeType + GetImageResolutionFromStream(new MemoryStream(bImage));
 							itmFrontCoverDescription.SecondaryText = GetFileSizeAsString(pic.Data.Count);
 
 							memstream.Dispose();
@@ -692,7 +693,7 @@ namespace MP3TagEditor
 							MemoryStream memstream = new MemoryStream(bImage);
 							pbBackCover.SetImage(CreateThumbnail(memstream, pbBackCoverSize), "");
 
-							itmBackCoverDescription.PrimaryText = pic.MimeType + GetImageResolutionFromStream(memstream);
+							itmBackCoverDescription.PrimaryText = pic.MimeType + GetImageResolutionFromStream(new MemoryStream(bImage));
 							itmBackCoverDescription.SecondaryText = GetFileSizeAsString(pic.Data.Count);
 
 							memstream.Dispose();
@@ -1178,7 +1179,8 @@ namespace MP3TagEditor
         }
 
         /// <summary>
-        /// ID3v1 text fields hold 30 characters, so longer ID3v2 values are cut to fit. Genre is
+        /// ID3v1 text fields hold 30 characters and the comment 28, so longer ID3v2 values are cut
+        /// to fit. Genre is
         /// copied by index, since both combos are filled from the same genre list in the same
         /// order.
         /// </summary>
@@ -1205,8 +1207,8 @@ namespace MP3TagEditor
 
             cboID3v1Genre.SelectedIndex = cboID3v2Genre.SelectedIndex;
 
-            if (txtID3v2Comment.Text.Length > 30)
-                txtID3v1Comment.Text = txtID3v2Comment.Text.Substring(0, 30);
+            if (txtID3v2Comment.Text.Length > 28)
+                txtID3v1Comment.Text = txtID3v2Comment.Text.Substring(0, 28);
             else
                 txtID3v1Comment.Text = txtID3v2Comment.Text;
         }

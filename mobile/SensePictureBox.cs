@@ -108,12 +108,13 @@ namespace MP3TagEditor
 
 
             // With no bitmap, a grey placeholder of ImageWidth x ImageHeight is created and kept
-            // in _bitmap, so later renders reuse it until something destroys the buffer. The list
-            // background is cleared first so stale pixels don't show around it.
+            // in _bitmap, so later renders reuse it until something destroys the buffer. The item's
+            // own area of the list is cleared first so stale pixels don't show around it.
             if (_bitmap == null)
             {
                 _createBufferGraphics();
-                g.Clear(SenseColors.List_Background);
+                using (SolidBrush background = new SolidBrush(SenseColors.List_Background))
+                    g.FillRectangle(background, _rect);
             }
 
             // The picture is drawn at a fixed offset inside the item. On VGA with the rectangle at
@@ -208,12 +209,12 @@ namespace MP3TagEditor
                 {
                     _visible = value;
                     // The rectangle stays empty until the list lays the item out, so changes made
-                    // before that neither drop the bitmap nor ask for a redraw. Dropping the
-                    // bitmap also discards a picture given to SetImage, and the next render shows
-                    // the grey placeholder.
+                    // before that neither drop the bitmap nor ask for a redraw. Only the grey
+                    // placeholder is dropped; a picture given to SetImage is kept.
                     if (!_rect.Equals(Rectangle.Empty))
                     {
-                        _destroyBufferGraphics();
+                        if (!_hasImage)
+                            _destroyBufferGraphics();
                         // Visibility changes send their own action, separate from plain
                         // INVALIDATE.
                         _notifyRequestAction("INVALIDATE_VISIBILITY");
@@ -231,7 +232,8 @@ namespace MP3TagEditor
                     _width = value;
                     if (!_rect.Equals(Rectangle.Empty))
                     {
-                        _destroyBufferGraphics();
+                        if (!_hasImage)
+                            _destroyBufferGraphics();
                         _notifyRequestAction("INVALIDATE");
                     }
                 }
@@ -252,7 +254,8 @@ namespace MP3TagEditor
                     _height = value;
                     if (!_rect.Equals(Rectangle.Empty))
                     {
-                        _destroyBufferGraphics();
+                        if (!_hasImage)
+                            _destroyBufferGraphics();
                         _notifyRequestAction("INVALIDATE");
                     }
                 }
@@ -273,7 +276,8 @@ namespace MP3TagEditor
                     _enabled = value;
                     if (!_rect.Equals(Rectangle.Empty))
                     {
-                        _destroyBufferGraphics();
+                        if (!_hasImage)
+                            _destroyBufferGraphics();
                         _notifyRequestAction("INVALIDATE");
                     }
                 }

@@ -58,12 +58,10 @@ namespace OpenNETCF.Drawing.Imaging
     public class ImagingFactoryClass : IImagingFactory
     {
         /// <summary>
-        /// The image is read from the start of the stream, wherever an earlier reader left it.
+        /// The image is read from where the stream stands.
         /// </summary>
         public void CreateImageFromStream(StreamOnFile stream, out IImage image)
         {
-            if (stream.Stream.CanSeek)
-                stream.Stream.Position = 0;
             image = _decode(stream.Stream);
         }
 
@@ -87,11 +85,15 @@ namespace OpenNETCF.Drawing.Imaging
         }
 
         /// <summary>
-        /// Decodes into a bitmap of its own, so the image outlives the stream it came from.
+        /// Decodes the bytes from where the stream stands into a bitmap of its own, so the image
+        /// outlives the stream it came from.
         /// </summary>
         private static DecodedImage _decode(Stream stream)
         {
-            using (Image decoded = Image.FromStream(stream))
+            MemoryStream rest = new MemoryStream();
+            stream.CopyTo(rest);
+            rest.Position = 0;
+            using (Image decoded = Image.FromStream(rest))
             {
                 return new DecodedImage(new Bitmap(decoded), decoded.PixelFormat);
             }

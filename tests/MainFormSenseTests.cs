@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using StedySoft.SenseSDK;
@@ -17,6 +18,21 @@ namespace MP3TagEditor.Tests
         private static void SetText(MainFormSense form, string item, string text)
         {
             Ui.Get<SensePanelTextboxItem>(form, item).Text = text;
+        }
+
+        /// <summary>
+        /// Draws the item as the list does, into a red surface it shares with the items above.
+        /// </summary>
+        private static Bitmap Render(SensePictureBox box)
+        {
+            Bitmap surface = new Bitmap(300, 300);
+            using (Graphics g = Graphics.FromImage(surface))
+            {
+                g.Clear(Color.Red);
+                box.ClientRectangle = new Rectangle(0, 50, 300, 250);
+                box.OnRender(g);
+            }
+            return surface;
         }
 
         private static string Tagged(string folder)
@@ -73,8 +89,10 @@ namespace MP3TagEditor.Tests
         {
             Ui.Run(form =>
             {
-                string path = Path.Combine(Ui.NewFolder(), "broken.mp3");
+                string folder = Ui.NewFolder();
+                string path = Path.Combine(folder, "broken.mp3");
                 System.IO.File.WriteAllText(path, "not audio");
+                Ui.Open(form, Tagged(folder));
 
                 Ui.Open(form, path);
 
@@ -168,8 +186,12 @@ namespace MP3TagEditor.Tests
                 Ui.AnswerFileDialog(image);
                 Ui.Click(form, "Change");
 
-                Assert.True(Ui.Get<SensePictureBox>(form, "pbBackCover").HasImage);
+                SensePictureBox box = Ui.Get<SensePictureBox>(form, "pbBackCover");
+                Assert.True(box.HasImage);
                 Assert.Equal("image/png - 20 x 10", Ui.Get<SensePanelItem>(form, "itmBackCoverDescription").PrimaryText);
+                Render(box);
+                box.Width = 200;
+                Assert.NotEqual(Color.Gray.ToArgb(), Render(box).GetPixel(100, 100).ToArgb());
                 Ui.Menu(form, "menuExit");
                 Ui.Menu(form, "miSaveFile");
                 using (File file = File.Create(path))
@@ -181,7 +203,8 @@ namespace MP3TagEditor.Tests
                 Ui.Click(form, "AlbumArt - Back Cover");
                 Ui.Click(form, "Remove");
 
-                Assert.False(Ui.Get<SensePictureBox>(form, "pbBackCover").HasImage);
+                Assert.False(box.HasImage);
+                Assert.Equal(Color.Red.ToArgb(), Render(box).GetPixel(0, 0).ToArgb());
                 Assert.Equal("No back cover available", Ui.Get<SensePanelItem>(form, "itmBackCoverDescription").PrimaryText);
                 Ui.Menu(form, "miSaveFile");
                 using (File file = File.Create(path))
