@@ -1180,9 +1180,8 @@ namespace MP3TagEditor
 
         /// <summary>
         /// ID3v1 text fields hold 30 characters and the comment 28, so longer ID3v2 values are cut
-        /// to fit. Genre is
-        /// copied by index, since both combos are filled from the same genre list in the same
-        /// order.
+        /// to fit. Genre is copied by index, since both combos are filled from the same genre list
+        /// in the same order.
         /// </summary>
         private void OnButtonID3v2CopyToID3v1(object Sender)
         {
