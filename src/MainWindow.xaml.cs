@@ -260,9 +260,12 @@ namespace MP3TagEditor
 					{
 						One_TagInfo OneTag_Info = new One_TagInfo();
 
-						// TagLib.File.Create throws on files it cannot read; nothing here catches
-						// that, so one bad file stops the rest of the batch.
-						using (TagLib.File oFile = TagLib.File.Create(fileNames[i]))
+						// TagLib.File.Create throws on files it cannot read; such a file is named in
+						// a message and left out, and the rest of the batch is still added.
+						TagLib.File oFile;
+						try { oFile = TagLib.File.Create(fileNames[i]); }
+						catch (Exception ex) { MessageBox.Show(fileNames[i] + "\n" + ex.Message); continue; }
+						using (oFile)
 						{
 							OneTag_Info.Path_Filename = fileNames[i];
 							OneTag_Info.Name = Path.GetFileNameWithoutExtension(fileNames[i]);
@@ -295,7 +298,10 @@ namespace MP3TagEditor
 						{
 							One_TagInfo OneTag_Info = new One_TagInfo();
 
-							using (TagLib.File oFile = TagLib.File.Create(item.FullName))
+							TagLib.File oFile;
+							try { oFile = TagLib.File.Create(item.FullName); }
+							catch (Exception ex) { MessageBox.Show(item.FullName + "\n" + ex.Message); continue; }
+							using (oFile)
 							{
 								OneTag_Info.Path_Filename = item.FullName;
 								OneTag_Info.Name = Path.GetFileNameWithoutExtension(item.FullName);
@@ -365,8 +371,8 @@ namespace MP3TagEditor
 		private bool IsExtension(string inputToCheck)
         {
 			strExtention = Path.GetExtension(inputToCheck);
-			// Only ".mp3" and ".MP3" match; mixed case such as ".Mp3" is rejected.
-			if(strExtention == ".mp3" || strExtention == ".MP3")
+			// Any case matches, such as ".mp3", ".MP3" or ".Mp3".
+			if(string.Equals(strExtention, ".mp3", StringComparison.OrdinalIgnoreCase))
             {
 				return true;
             }

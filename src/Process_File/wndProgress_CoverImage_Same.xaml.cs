@@ -152,7 +152,7 @@ namespace MP3TagEditor.Process_File
             _Loaded_FnWoExt = Path.GetFileNameWithoutExtension(file_path_name);
 
 
-            // Every file in the folder whose base name equals the song's is applied in turn, so
+            // Every image in the folder whose base name equals the song's is applied in turn, so
             // with both "song.jpg" and "song.png" the later one in listing order wins.
             for (int i = 0; i < _files.Length; i++)
             {
@@ -170,9 +170,12 @@ namespace MP3TagEditor.Process_File
                         // A one-element array replaces all pictures already embedded in the tag,
                         // not only the front cover.
                         taglib.IPicture[] mp3_pictures = new taglib.IPicture[1];
-                        // Any file with a matching name is used here, including non-images, and an
-                        // exception from reading it is caught by the caller's loop.
+                        // The MIME type comes from the extension; a file of the same name that is
+                        // no image, such as the song itself, is skipped. An exception from reading
+                        // it is caught by the caller's loop.
                         mp3_pictures[0] = new taglib.Picture(_files[i].FullName);
+                        if (!mp3_pictures[0].MimeType.StartsWith("image/"))
+                            continue;
 
                         mpeg.Tag.Pictures = mp3_pictures;
 
