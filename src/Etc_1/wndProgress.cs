@@ -33,7 +33,7 @@ namespace MP3TagEditor.Etc_1
         private List<One_TagInfo>  _TagInfo_List ;
 
         private string  _title ;
-        private string  _artist1 ;
+        private string  _performers ;
         private string  _album ;
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace MP3TagEditor.Etc_1
 
             _title = new_title;
 
-            _artist1 = new_performers;
+            _performers = new_performers;
 
             _album = new_album;
 
@@ -106,7 +106,7 @@ namespace MP3TagEditor.Etc_1
                         // than throwing.
                         File.Copy(_TagInfo_List[i].Path_Filename, dest_path_filename, true);         // (overwrite==true)
 
-                        Tag_Change(dest_path_filename, _title, _artist1, _album);
+                        Tag_Change(dest_path_filename, _title, _performers, _album);
 
                         // Counts only successful files, so after failures the bar can stop short
                         // until the final assignment below fills it.
@@ -138,8 +138,7 @@ namespace MP3TagEditor.Etc_1
         )
         {
             DialogResult = true;
-            if( this != null )
-                this ? .Close() ;
+            Close();
         }
 
 
@@ -147,7 +146,7 @@ namespace MP3TagEditor.Etc_1
         /// Tags are written to the copy in the destination folder; the source file is never opened
         /// for writing.
         /// </summary>
-        private void Tag_Change(string file_path_name, string ttl, string pfm1, string alb)
+        private void Tag_Change(string file_path_name, string ttl, string pfm, string alb)
         {
 
             // ※ tag-sharp library를 이용한 Tag Modify
@@ -160,7 +159,7 @@ namespace MP3TagEditor.Etc_1
                 {
                     // "A,B" becomes two performers "A" and "B"; spaces after commas are kept, so
                     // "A, B" yields " B".
-                    string[] str_perfr = pfm1.Split(new char[] { ',' });
+                    string[] str_perfr = pfm.Split(new char[] { ',' });
                     mpeg.Tag.Performers = str_perfr;
                 }
 

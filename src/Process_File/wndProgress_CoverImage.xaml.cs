@@ -98,10 +98,7 @@ namespace MP3TagEditor.Process_File
         private void Button_Ok_Click(object sender, RoutedEventArgs e)
         {
             DialogResult = true;
-            if (this != null)
-            {
-                Close();
-            }
+            Close();
         }
 
         private void Write_TagLibSharp(string path_filename, string coverImage_filename)

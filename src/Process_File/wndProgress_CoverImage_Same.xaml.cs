@@ -140,8 +140,7 @@ namespace MP3TagEditor.Process_File
         private void btClose_Click(Object o, RoutedEventArgs s)
         {
             DialogResult = true;
-            if (this != null)
-                this?.Close();
+            Close();
         }
 
 
