@@ -726,7 +726,7 @@ namespace MP3TagEditor
                         // Get our "continues" text
                         string continues = "...";
 
-                        float usableWidth = (float)(lblFileName.Width - 1);
+                        float usableWidth = lblFileName.Width - 1;
                         bool replaced = false;
 
                         // Subtract out the width of the "continues" text
@@ -746,7 +746,7 @@ namespace MP3TagEditor
                                     // 30-character name measuring 300 px with 200 px usable keeps
                                     // 20 characters. The loop measures again because glyph widths
                                     // differ.
-                                    ret = ret.Substring(0, (int)(((float)ret.Length * (float)usableWidth) / textSizeF.Width));
+                                    ret = ret.Substring(0, (int)((ret.Length * usableWidth) / textSizeF.Width));
                                     replaced = true;
                                 }
                             } while (textSizeF.Width > usableWidth);
